@@ -127,7 +127,7 @@ namespace UnityEngine
         FreezePositionZ = 8, // no effect in 2D
     }
 
-    public enum ForceMode2D { Force, Impulse }
+    public enum ForceMode2D { Impulse }
 
     public class Rigidbody2D : Component
     {
@@ -135,10 +135,7 @@ namespace UnityEngine
         public RigidbodyConstraints2D constraints;
 
         // Mass 1: an impulse adds itself to the velocity.
-        public void AddForce(Vector2 force, ForceMode2D mode)
-        {
-            if (mode == ForceMode2D.Impulse) velocity += force;
-        }
+        public void AddForce(Vector2 force, ForceMode2D mode) => velocity += force;
     }
 
     // For Physics2D.Raycast a collider is a circle of this radius around its transform.
