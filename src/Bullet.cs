@@ -99,7 +99,7 @@ public class Bullet : MonoBehaviour
    {
       if(trans.position.y <= -4)
       {
-            rb.constraints = RigidbodyConstraints2D.FreezeRotation | RigidbodyConstraints2D.FreezePositionY | RigidbodyConstraints2D.FreezePositionZ;
+            rb.constraints = RigidbodyConstraints2D.FreezeRotation | RigidbodyConstraints2D.FreezePositionY;
          transform.Rotate(0,0,0);
          ani.SetTrigger("end");
          
@@ -107,7 +107,7 @@ public class Bullet : MonoBehaviour
       else if(timer < 0)
       {
          timerCheck = false;
-         rb.constraints = RigidbodyConstraints2D.FreezeRotation | RigidbodyConstraints2D.FreezePositionY | RigidbodyConstraints2D.FreezePositionZ;
+         rb.constraints = RigidbodyConstraints2D.FreezeRotation | RigidbodyConstraints2D.FreezePositionY;
          transform.Rotate(0,0,0);
          ani.SetTrigger("end");
       }

@@ -46,7 +46,7 @@ public class TeleportVillage : MonoBehaviour
         canvas.GetComponent<TitleTrigger>().TriggerTitle();
         player.transform.position = new Vector3(-20f, -4.17f, 0f);
         // Locks Y and rotation so the player stays at the arrival height while the title types.
-        player.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeRotation | RigidbodyConstraints2D.FreezePositionY | RigidbodyConstraints2D.FreezePositionZ;
+        player.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeRotation | RigidbodyConstraints2D.FreezePositionY;
         yield return new WaitForSeconds(2.5f);
         canvas.GetComponent<TitleManager>().DisplayUnderTitle();
         yield return new WaitForSeconds(0.8f);

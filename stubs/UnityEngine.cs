@@ -124,7 +124,6 @@ namespace UnityEngine
     public enum RigidbodyConstraints2D
     {
         None = 0, FreezePositionX = 1, FreezePositionY = 2, FreezeRotation = 4, FreezeAll = 7,
-        FreezePositionZ = 8, // no effect in 2D
     }
 
     public enum ForceMode2D { Impulse }

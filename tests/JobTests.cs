@@ -7,7 +7,7 @@ using Xunit;
 // Each test starts from the example's scene, built anew in an empty scene, and plays the engine's part.
 public class JobTests
 {
-    const RigidbodyConstraints2D Locked = RigidbodyConstraints2D.FreezeRotation | RigidbodyConstraints2D.FreezePositionY | RigidbodyConstraints2D.FreezePositionZ;
+    const RigidbodyConstraints2D Locked = RigidbodyConstraints2D.FreezeRotation | RigidbodyConstraints2D.FreezePositionY;
 
     readonly GameScene scene = new GameScene();
 
