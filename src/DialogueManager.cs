@@ -28,7 +28,7 @@ public class DialogueManager : MonoBehaviour
 
         sentences.Clear();
 
-        // write all dialogue lines in queue (B4 A2[ )
+        // write all dialogue lines in queue
         foreach (string sentence in dialogue.sentences)
         {
             sentences.Enqueue(sentence);

@@ -30,7 +30,7 @@ public class SignManager : MonoBehaviour
         sentences.Clear();
 
         messageText.text = "";
-        // write all dialogue lines in queue (B4 A2[ )
+        // write all dialogue lines in queue
         foreach (string sentence in dialogue.sentences)
         {
             sentences.Enqueue(sentence);

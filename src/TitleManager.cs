@@ -31,7 +31,7 @@ public class TitleManager : MonoBehaviour
         // Safe after starting the coroutine, because the title string was already passed in.
         sentences.Clear();
 
-        // write all dialogue lines in queue (B4 A2[ )
+        // write all dialogue lines in queue
         foreach (string sentence in dialogue.sentences)
         {
             sentences.Enqueue(sentence);
