@@ -26,8 +26,7 @@ public class TitleManager : MonoBehaviour
     public void StartTitle(Dialogue dialogue)
     {
         // show text in UI
-        string name = dialogue.name;
-        StartCoroutine(TypeTitle(name));
+        StartCoroutine(TypeTitle(dialogue.name));
         // Safe after starting the coroutine, because the title string was already passed in.
         sentences.Clear();
 
