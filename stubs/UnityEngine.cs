@@ -123,7 +123,7 @@ namespace UnityEngine
     [Flags]
     public enum RigidbodyConstraints2D
     {
-        None = 0, FreezePositionX = 1, FreezePositionY = 2, FreezeRotation = 4, FreezeAll = 7,
+        None = 0, FreezePositionY = 2, FreezeRotation = 4, FreezeAll = 7,
     }
 
     public enum ForceMode2D { Impulse }
